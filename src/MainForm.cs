@@ -1039,6 +1039,8 @@ namespace ClearDebts
 			}
 			comboActor.Text = "";
 			comboAction.Text = "";
+			comboActor.SelectedIndex = -1;
+			comboAction.SelectedIndex = -1;
 			txtAmount.Text = "0.00";
 			txtPlus.Text = "";
 			for(i=0; i<checkRef.Items.Count; i++) {
@@ -1411,6 +1413,8 @@ namespace ClearDebts
 			btnDropEdit.Visible = false;
 			comboActor.Text = "";
 			comboAction.Text = "";
+			comboActor.SelectedIndex = -1;
+			comboAction.SelectedIndex = -1;
 			txtAmount.Text = "0.00";
 			txtPlus.Text = "";
 			for(int i=0; i<checkRef.Items.Count; i++) {
@@ -1420,6 +1424,9 @@ namespace ClearDebts
 		private void lvBills_Leave(object sender, System.EventArgs e)
 		{
 			// The popup items are left enabled here, unlike in the selection handlers.
+			if(this.ActiveControl == toolBar) {
+				return;
+			}
 			menuItemEdit.Enabled = false;
 			menuItemDelete.Enabled = false;
 			toolBarButtonEdit.Enabled = false;

@@ -199,6 +199,19 @@ namespace ClearDebts.Tests
 			Assert.IsEmpty(Field<CheckedListBox>("checkRef").CheckedItems);
 		}
 		[Test]
+		public void J3_PickSameEntriesAgain()
+		{
+			AddPeople("A");
+			Call("menuItemAdd_Click");
+			for(int i=0; i<2; i++) {
+				Field<ComboBox>("comboActor").SelectedIndex = 0;
+				Field<ComboBox>("comboAction").SelectedIndex = 0;
+				Field<TextBox>("txtAmount").Text = "10";
+				Assert.IsEmpty(Answer("OK", delegate { Field<Button>("btnAddBill").PerformClick(); }));
+			}
+			Assert.AreEqual("A|垫付(可报销)|10||; A|垫付(可报销)|10||; ", Bills());
+		}
+		[Test]
 		public void J3_BillFormControls()
 		{
 			AddPeople("A", "B");
@@ -370,6 +383,22 @@ namespace ClearDebts.Tests
 			tabCtrl.SelectedIndex = 0;
 			Call("menuItemPopNew_Click");
 			Assert.AreEqual(1, tabCtrl.SelectedIndex);
+		}
+		[Test]
+		public void ToolBarClickTakesFocusFromBills()
+		{
+			AddPeople("A");
+			AddBill("A", "垫付(可报销)", "10");
+			Field<ListView>("lvBills").Focus();
+			SelectBill(0);
+			// 和鼠标点击一样经 WndProc 按下、松开 删除账目：Mono 的工具栏在按下时取得焦点
+			ToolBar toolBar = Field<ToolBar>("toolBar");
+			System.Drawing.Rectangle r = toolBar.Buttons[5].Rectangle;
+			IntPtr at = (IntPtr)((r.Y + r.Height / 2) << 16 | (r.X + r.Width / 2));
+			foreach(int msg in new int[] { 0x201, 0x202 }) {
+				typeof(ToolBar).GetMethod("WndProc", Private).Invoke(toolBar, new object[] { Message.Create(toolBar.Handle, msg, (IntPtr)1, at) });
+			}
+			Assert.AreEqual("", Bills());
 		}
 		[Test]
 		public void BalancesOfEachAction()
