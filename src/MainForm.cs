@@ -1020,7 +1020,7 @@ namespace ClearDebts
 				tmp = "";
 			}
 			//欠钱类型，只能有一个人来承担数额
-			if(comboAction.Text == "欠钱" && CountRef(tmp) != 1) {
+			if(comboAction.Text == "欠钱" && (tmp == "" || CountRef(tmp) != 1)) {
 				MessageBox.Show("行为类别为欠钱时，相关人物只能选一个", "ClearDebts");
 				return;
 			}
@@ -1036,6 +1036,7 @@ namespace ClearDebts
 				lvBills.Items.RemoveAt(SelectedBill);
 				lvBills.Items.Insert(SelectedBill, lstr);
 				SelectedBill = -1;
+				lvBills_Click(sender, e);
 			}
 			comboActor.Text = "";
 			comboAction.Text = "";
@@ -1351,6 +1352,7 @@ namespace ClearDebts
 			}
 			lvNames.Items.Clear();
 			lvBills.Items.Clear();
+			lvBills_Click(sender, e);
 			comboActor.Items.Clear();
 			checkRef.Items.Clear();
 			crtFile = "";
@@ -1371,6 +1373,7 @@ namespace ClearDebts
 			}
 			lvNames.Items.Clear();
 			lvBills.Items.Clear();
+			lvBills_Click(sender, e);
 			comboActor.Items.Clear();
 			checkRef.Items.Clear();
 			crtFile = "";
@@ -1467,6 +1470,7 @@ namespace ClearDebts
 			}
 			lvBills.Items.RemoveAt(SelectedBill);
 			ReCalculate();
+			lvBills_Click(sender, e);
 		}
 		private void menuItemAdd_Click(object sender, System.EventArgs e)
 		{
@@ -1476,45 +1480,58 @@ namespace ClearDebts
 		private void menuItemSave_Click(object sender, System.EventArgs e)
 		{
 			StreamWriter outfile=null;
-			if(crtFile == "") {
-				saveFileDlg.Filter = "ClearDebts文件 (*.cld)|*.cld|All files (*.*)|*.*";
-				if(saveFileDlg.ShowDialog() == DialogResult.OK) {
-					crtFile = saveFileDlg.FileName;
-					outfile = new StreamWriter(saveFileDlg.OpenFile());
+			try {
+				if(crtFile == "") {
+					saveFileDlg.Filter = "ClearDebts文件 (*.cld)|*.cld|All files (*.*)|*.*";
+					if(saveFileDlg.ShowDialog() == DialogResult.OK) {
+						crtFile = saveFileDlg.FileName;
+						outfile = new StreamWriter(saveFileDlg.OpenFile());
+					}
+					else {
+						return;
+					}
 				}
 				else {
-					return;
+					// FileMode.Create truncates the existing file before it is rewritten.
+					FileStream tFile = new FileStream(crtFile, FileMode.Create, FileAccess.Write, FileShare.Read);
+					outfile = new StreamWriter(tFile);
+				}
+				// On this path crtFile is always non-empty, because the dialog branch sets it or
+				// returns.
+				if(crtFile != "") {
+					int i;
+					// File layout: person count, one name per line, bill count, then five lines per
+					// bill (actor, action, amount, names, note). menuItemOpen_Click reads it back in
+					// the same order.
+					outfile.WriteLine(lvNames.Items.Count.ToString());
+					for(i=0; i<lvNames.Items.Count; i++) {
+						outfile.WriteLine(lvNames.Items[i].Text);
+					}
+					outfile.WriteLine(lvBills.Items.Count.ToString());
+					for(i=0; i<lvBills.Items.Count; i++) {
+						outfile.WriteLine(lvBills.Items[i].Text);
+						outfile.WriteLine(lvBills.Items[i].SubItems[1].Text);
+						outfile.WriteLine(lvBills.Items[i].SubItems[2].Text);
+						outfile.WriteLine(lvBills.Items[i].SubItems[3].Text);
+						outfile.WriteLine(lvBills.Items[i].SubItems[4].Text);
+					}
+					outfile.Close();
+					FormHandle.Text = "ClearDebts -- 我善算账  [" + crtFile + "]";
+					menuItemClose.Enabled = true;
+					menuItemSave.Enabled = true;
+					menuItemSaveAs.Enabled = true;
 				}
 			}
-			else {
-				// FileMode.Create truncates the existing file before it is rewritten.
-				FileStream tFile = new FileStream(crtFile, FileMode.Create, FileAccess.Write, FileShare.Read);
-				outfile = new StreamWriter(tFile);
-			}
-			// On this path crtFile is always non-empty, because the dialog branch sets it or
-			// returns.
-			if(crtFile != "") {
-				int i;
-				// File layout: person count, one name per line, bill count, then five lines per
-				// bill (actor, action, amount, names, note). menuItemOpen_Click reads it back in
-				// the same order.
-				outfile.WriteLine(lvNames.Items.Count.ToString());
-				for(i=0; i<lvNames.Items.Count; i++) {
-					outfile.WriteLine(lvNames.Items[i].Text);
+			catch(Exception) {
+				// Closing releases the file even when the flush in Close fails again.
+				if(outfile != null) {
+					try {
+						outfile.Close();
+					}
+					catch(Exception) {
+					}
 				}
-				outfile.WriteLine(lvBills.Items.Count.ToString());
-				for(i=0; i<lvBills.Items.Count; i++) {
-					outfile.WriteLine(lvBills.Items[i].Text);
-					outfile.WriteLine(lvBills.Items[i].SubItems[1].Text);
-					outfile.WriteLine(lvBills.Items[i].SubItems[2].Text);
-					outfile.WriteLine(lvBills.Items[i].SubItems[3].Text);
-					outfile.WriteLine(lvBills.Items[i].SubItems[4].Text);
-				}
-				outfile.Close();
-				FormHandle.Text = "ClearDebts -- 我善算账  [" + crtFile + "]";
-				menuItemClose.Enabled = true;
-				menuItemSave.Enabled = true;
-				menuItemSaveAs.Enabled = true;
+				MessageBox.Show("保存文件失败!", "ClearDebts");
 			}
 		}
 		private void menuItemOpen_Click(object sender, System.EventArgs e)
@@ -1525,6 +1542,7 @@ namespace ClearDebts
 				drt = MessageBox.Show("打开文件将清除当前数据，继续么？", "ClearDebts", MessageBoxButtons.YesNo,
 					MessageBoxIcon.Question);
 				if(drt != DialogResult.Yes) {
+					dragFile = "";
 					return;
 				}
 			}
@@ -1557,6 +1575,7 @@ namespace ClearDebts
 			// empty project.
 			lvNames.Items.Clear();
 			lvBills.Items.Clear();
+			lvBills_Click(sender, e);
 			comboActor.Items.Clear();
 			checkRef.Items.Clear();
 			try {
@@ -1653,13 +1672,15 @@ namespace ClearDebts
 					lstr.SubItems.Add(inf);
 					lvBills.Items.Add(lstr);
 				}
-				infile.Close();
 				ReCalculate();
 
 			}
 			catch(Exception) {
 				MessageBox.Show("读取cld文件时出现异常，请确认文件格式正确。", "ClearDebts");
 				crtFile = "";
+			}
+			finally {
+				infile.Close();
 			}
 			// This runs even after the catch, when crtFile is "".
 			FormHandle.Text = "ClearDebts -- 我善算账  [" + crtFile + "]";
@@ -1670,10 +1691,11 @@ namespace ClearDebts
 		private void menuItemSaveAs_Click(object sender, System.EventArgs e)
 		{
 			saveFileDlg.Filter = "ClearDebts文件 (*.cld)|*.cld|All files (*.*)|*.*";
+			StreamWriter outfile = null;
 			try {
 				if(saveFileDlg.ShowDialog() == DialogResult.OK) {
 					crtFile = saveFileDlg.FileName;
-					StreamWriter outfile = new StreamWriter(saveFileDlg.OpenFile());
+					outfile = new StreamWriter(saveFileDlg.OpenFile());
 					int i;
 					outfile.WriteLine(lvNames.Items.Count.ToString());
 					for(i=0; i<lvNames.Items.Count; i++) {
@@ -1696,6 +1718,14 @@ namespace ClearDebts
 				}
 			}
 			catch(Exception) {
+				// Closing releases the file even when the flush in Close fails again.
+				if(outfile != null) {
+					try {
+						outfile.Close();
+					}
+					catch(Exception) {
+					}
+				}
 				MessageBox.Show("保存文件失败!", "ClearDebts");
 			}
 		}

@@ -111,6 +111,10 @@ namespace ClearDebts.Tests
 			}
 			return s;
 		}
+		private bool CanDelete()
+		{
+			return Field<MenuItem>("menuItemDelete").Enabled || Field<ToolBarButton>("toolBarButtonDelete").Enabled;
+		}
 		private void ClickToolBar(int index)
 		{
 			ToolBar toolBar = Field<ToolBar>("toolBar");
@@ -252,6 +256,7 @@ namespace ClearDebts.Tests
 			Assert.AreEqual("B|欠钱|5|A|; A|垫付(可报销)|10||; ", Bills());
 			Assert.AreEqual("A 15/0.00/15; B 0.00/5/-5; ", Balances());
 			Assert.AreEqual("添加", Field<Button>("btnAddBill").Text);
+			Assert.IsFalse(CanDelete());
 			SelectBill(1);
 			Call("menuItemEdit_Click");
 			Field<TextBox>("txtAmount").Text = "99";
@@ -269,6 +274,7 @@ namespace ClearDebts.Tests
 			Call("menuItemDelete_Click");
 			Assert.AreEqual("B|报销发票|4||; ", Bills());
 			Assert.AreEqual("A 0.00/0.00/0.00; B 0.00/4/-4; ", Balances());
+			Assert.IsFalse(CanDelete());
 		}
 		[Test]
 		public void J6_SettlementPlan()
@@ -285,16 +291,21 @@ namespace ClearDebts.Tests
 		{
 			AddPeople("A");
 			AddBill("A", "垫付(可报销)", "10");
+			SelectBill(0);
 			form.Text = "x";
 			Assert.AreEqual(new string[] { "新建将清除当前数据，继续么？" }, Answer("Yes", delegate { Call("menuItemNew_Click"); }));
 			Assert.AreEqual("", Balances() + Bills());
+			Assert.IsFalse(CanDelete());
 			Assert.AreEqual(0, Field<ComboBox>("comboActor").Items.Count + Field<CheckedListBox>("checkRef").Items.Count);
 			Assert.AreEqual("ClearDebts -- 我善算账", form.Text);
 			Assert.IsFalse(Field<MenuItem>("menuItemClose").Enabled || Field<MenuItem>("menuItemSave").Enabled || Field<MenuItem>("menuItemSaveAs").Enabled);
 			AddPeople("A");
+			AddBill("A", "垫付(可报销)", "10");
+			SelectBill(0);
 			form.Text = "x";
 			Assert.AreEqual(new string[] { "确认要关闭？" }, Answer("Yes", delegate { Call("menuItemClose_Click"); }));
-			Assert.AreEqual("", Balances());
+			Assert.AreEqual("", Balances() + Bills());
+			Assert.IsFalse(CanDelete());
 			Assert.AreEqual("ClearDebts -- 我善算账", form.Text);
 		}
 		[Test]
@@ -316,8 +327,11 @@ namespace ClearDebts.Tests
 		{
 			string path = TempFile("2\nA\nB\n1\nA\n垫付(不可报销)\n30\nA,B\nnote\n");
 			AddPeople("X");
+			AddBill("X", "垫付(可报销)", "1");
+			SelectBill(0);
 			Assert.AreEqual(new string[] { "打开文件将清除当前数据，继续么？" }, Drop(path));
 			Assert.AreEqual("A|垫付(不可报销)|30|A,B|note; ", Bills());
+			Assert.IsFalse(CanDelete());
 			Assert.AreEqual("A 30/0.00/15; B 0.00/0.00/-15; ", Balances());
 			Assert.AreEqual(new object[] { "A", "B" }, Field<CheckedListBox>("checkRef").Items);
 			Assert.AreEqual("ClearDebts -- 我善算账  [" + path + "]", form.Text);
@@ -421,6 +435,7 @@ namespace ClearDebts.Tests
 			Assert.AreEqual(new string[] { "请输入数字" }, AddBill("A", "垫付(可报销)", "abc"));
 			Assert.AreEqual(new string[] { "请选择行为类型" }, AddBill("A", "", "1"));
 			Assert.AreEqual(new string[] { "不可报销的情况下，请至少选择一个分摊这笔钱的关联人物。" }, AddBill("A", "垫付(不可报销)", "1"));
+			Assert.AreEqual(new string[] { "行为类别为欠钱时，相关人物只能选一个" }, AddBill("A", "欠钱", "1"));
 			Assert.AreEqual(new string[] { "行为类别为欠钱时，相关人物只能选一个" }, AddBill("A", "欠钱", "1", "A", "B"));
 			Assert.AreEqual("", Bills());
 			Assert.IsEmpty(AddBill("ClearDebts", "垫付(不可报销)", "10", "A", "B"));
